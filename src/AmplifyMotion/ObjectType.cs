@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace AmplifyMotion
+{
+	public enum ObjectType
+	{
+		None,
+		Solid,
+		Skinned,
+		Cloth,
+		Particle
+	}
+}
