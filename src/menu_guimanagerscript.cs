@@ -80,7 +80,7 @@ public class menu_guimanagerscript : MonoBehaviour
     }
     void update_deadzonebutton()
     {
-        int dz = PlayerPrefs.GetInt("deadzone", 0);
+        int dz = PlayerPrefs.GetInt("deadzone", 1);
         if (dz == 1)
         {
             GameObject.Find("button_deadzone").transform.FindChild("Text").GetComponent<Text>().text = "Dead\r\nzone\r\nis on";

@@ -59,4 +59,12 @@ public class MenuTests
 		Assert.Equal(1, Pref("demonumrunrecharged"));
 	}
 
+	[Fact]
+	public void DeadZoneLabelMatchesTheDeadZoneInUseOnANewInstall()
+	{
+		Start();
+		Assert.Equal("Dead\r\nzone\r\nis on", Label("button_deadzone"));
+		Run("click deadzone");
+		Assert.Equal("Dead\r\nzone\r\nis off", Label("button_deadzone"));
+	}
 }
