@@ -124,7 +124,7 @@ public static class Game
 			if (c is Light light) s += " | light " + Format(light.intensity);
 			if (c is Rigidbody body) s += " | velocity " + body.velocity;
 			if (c is AudioSource audio) s += " | audio " + Format(audio.volume) + "/" + Format(audio.pitch) + (audio.isPlaying ? " played" : "");
-			if (c is Behaviour b && !(c is Text || c is Image || c is CanvasGroup || c is Slider) && !b.enabled) s += " | " + c.GetType().Name + " off";
+			if (c is MonoBehaviour script && !script.enabled) s += " | " + c.GetType().Name + " off";
 		}
 		if (t.localPosition != Vector3.zero) s += " | position " + t.position;
 		if (t.localEulerAngles != Vector3.zero) s += " | angles " + t.localEulerAngles;

@@ -39,13 +39,13 @@ private void Setbutton()
  
  if (stabi_is==0)
  {GameObject.Find("stabilizertoggle").transform.FindChild("Text").GetComponent<Text>().text="Self-Leveling is on";GameObject.Find("stabilizertoggle").GetComponent<Image>().color = new Color(0.11f, 0.66f, 0.0f, 1.0f);
- GameObject.Find("qav250").GetComponent<addforce>().armed3d =1;}
+ GameObject.Find("qav250").GetComponent<_copy_3d_addforce>().armed3d =1;}
  if (stabi_is==1)
  {GameObject.Find("stabilizertoggle").transform.FindChild("Text").GetComponent<Text>().text="Acro Mode is on";GameObject.Find("stabilizertoggle").GetComponent<Image>().color = new Color(55f/256f, 77f/256f, 99f/256f, 1.0f);
- GameObject.Find("qav250").GetComponent<addforce>().armed3d =1;}
+ GameObject.Find("qav250").GetComponent<_copy_3d_addforce>().armed3d =1;}
  if (stabi_is==2)
  {GameObject.Find("stabilizertoggle").transform.FindChild("Text").GetComponent<Text>().text="3D Mode is on";GameObject.Find("stabilizertoggle").GetComponent<Image>().color = new Color(99f/256f,11f/256f,0.0f, 1.0f);
- GameObject.Find("qav250").GetComponent<addforce>().armed3d =0;}
+ GameObject.Find("qav250").GetComponent<_copy_3d_addforce>().armed3d =0;}
 }
 private void Setbuttonrates()
 {
