@@ -46,7 +46,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; set; }
 		public static Touch[] touches { get { return fingers.ToArray(); } }
-		public static int touchCount { get { return fingers.Count; } }
 
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }

@@ -150,7 +150,7 @@ namespace UnityEngine
 		private Transform parentTransform;
 		private Vector3 euler;
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } }
 		public int childCount { get { return children.Count; } }
 		public Vector3 localPosition { get; set; }
 
