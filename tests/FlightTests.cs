@@ -7,7 +7,6 @@ public class FlightTests
 {
 	static Transform Drone { get { return Named("qav250").transform; } }
 	static Rigidbody Body { get { return Named("qav250").GetComponent<Rigidbody>(); } }
-	static string Text(string name) { return Named(name).GetComponent<Text>().text; }
 
 	/// <summary>Level 6 with a USB controller, throttle stick armed: moved from top to bottom once.</summary>
 	static void TakeOff(params string[] prefs)

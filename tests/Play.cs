@@ -18,6 +18,7 @@ static class Play
 
 	public static int Scene { get { return SceneManager.GetActiveScene().buildIndex; } }
 	public static GameObject Named(string name) { return Game.Named(name); }
+	public static string Text(string name) { return Named(name).GetComponent<Text>().text; }
 	public static string Label(string name) { return Named(name).transform.FindChild("Text").GetComponent<Text>().text; }
 	public static float Alpha(string name) { return Named(name).GetComponent<CanvasGroup>().alpha; }
 	public static float Value(string name) { return Named(name).GetComponent<Slider>().value; }

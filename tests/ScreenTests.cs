@@ -5,7 +5,6 @@ using static Play;
 
 public class ScreenTests
 {
-	static string Text(string name) { return Named(name).GetComponent<Text>().text; }
 	static string SliderLabel(string name) { return Named(name).transform.FindChild("Slidertext").GetComponent<Text>().text; }
 
 	/// <summary>Moves an axis in steps small enough to count as a stick move.</summary>
