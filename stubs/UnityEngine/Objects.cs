@@ -119,10 +119,10 @@ namespace UnityEngine
 		private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 		internal bool awoken, started;
 
-		internal bool Send(string message, object value)
+		internal void Send(string message, object value)
 		{
 			MethodInfo method = Find(GetType(), message);
-			if (method == null) return false;
+			if (method == null) return;
 			try
 			{
 				method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
@@ -131,7 +131,6 @@ namespace UnityEngine
 			{
 				Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (in " + GetType().Name + "." + message + ")");
 			}
-			return true;
 		}
 
 		private static MethodInfo Find(Type type, string message)

@@ -91,7 +91,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour script in Running<MonoBehaviour>().Where(s => !s.started))
 			{
-				if (!script.enabled || !script.gameObject.activeInHierarchy || script.destroyed) continue;
+				if (!Runs(script)) continue;
 				script.started = true;
 				script.Send("Start", null);
 			}
@@ -100,8 +100,13 @@ namespace UnityEngine
 		private static void Send(string message)
 		{
 			foreach (MonoBehaviour script in Running<MonoBehaviour>())
-				if (script.started && script.enabled && script.gameObject.activeInHierarchy && !script.destroyed)
+				if (script.started && Runs(script))
 					script.Send(message, null);
+		}
+
+		private static bool Runs(MonoBehaviour script)
+		{
+			return script.enabled && script.gameObject.activeInHierarchy && !script.destroyed;
 		}
 
 		private static List<T> Running<T>()
