@@ -123,6 +123,7 @@ public static class Game
 			if (c is AudioListener listener) s += " | listener " + (listener.enabled ? "on" : "off");
 			if (c is Light light) s += " | light " + Format(light.intensity);
 			if (c is Rigidbody body) s += " | velocity " + body.velocity;
+			if (c is OLDTVScreen tv) s += " | static saturation " + Format(tv.screenSaturation) + " noise " + Format(tv.noiseMagnetude) + " vertical " + Format(tv.staticVertical) + " magnitude " + Format(tv.staticMagnetude);
 			if (c is AudioSource audio) s += " | audio " + Format(audio.volume) + "/" + Format(audio.pitch) + (audio.isPlaying ? " played" : "");
 			if (c is MonoBehaviour script && !script.enabled) s += " | " + c.GetType().Name + " off";
 		}
