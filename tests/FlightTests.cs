@@ -138,10 +138,10 @@ public class FlightTests
 	{
 		Start();
 		Run("scene 6", "click race", "frames 60");
-		Assert.Equal(1, Named("Lampa 2").GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(1, Alpha("Lampa 2"));
 		Assert.Equal("Abort Race", Label("Racebutton"));
 		Run("frames 140");
-		Assert.Equal(0, Named("Lampa 4").GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(0, Alpha("Lampa 4"));
 		Assert.True(Named("Gate 1").activeSelf);
 		Run("trigger Gate 2");
 		Assert.True(Named("Gate 1").activeSelf);
@@ -173,7 +173,7 @@ public class FlightTests
 		Drone.position = new Vector3(0, 0, 2);
 		Run("frames 1");
 		Assert.Equal("False start", Text("Timer"));
-		Assert.Equal(1, Named("Lampa 5").GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(1, Alpha("Lampa 5"));
 		Run("frames 1");
 		Assert.Equal("Timed Race", Label("Racebutton"));
 		Assert.Equal(0, Pref("race"));
