@@ -23,8 +23,7 @@ namespace UnityEngine
 		/// <summary>A fresh start of the program: no scene, no prefs, engine settings at their defaults.</summary>
 		public static void Boot()
 		{
-			foreach (GameObject o in objects) o.Destroy();
-			objects.Clear();
+			UnloadScene();
 			scenes.Clear();
 			pendingScene = null;
 			activeScene = default;
@@ -58,12 +57,17 @@ namespace UnityEngine
 				Console.WriteLine("Scene " + index + " has no builder");
 				return;
 			}
-			foreach (GameObject o in objects) o.Destroy();
-			objects.Clear();
+			UnloadScene();
 			activeScene = new Scene(index, scene.name);
 			Console.WriteLine("Loaded scene " + index + " (" + scene.name + ")");
 			scene.build();
 			StartScripts();
+		}
+
+		private static void UnloadScene()
+		{
+			foreach (GameObject o in objects) o.Destroy();
+			objects.Clear();
 		}
 
 		public static void Frame()
