@@ -80,6 +80,7 @@ public class kontrollscript : MonoBehaviour {
 		GameObject.Find("Image").GetComponent<Image>().sprite = bild[spaknummer+1];
 				
 		xpos_max = 0.0f;
+		objekt_max_axisnummer = 0;
 		
 		for (int i=20;i>=1;i--) {	
 			string axisname = "joyaxis0"+i;
@@ -104,6 +105,11 @@ public class kontrollscript : MonoBehaviour {
 				}					
 			}
 			dx[i] = 0.0f;
+		}
+		
+		if (objekt_max_axisnummer == 0) {
+			GameObject.Find("Image").GetComponent<Image>().sprite = bild[spaknummer];
+			return;
 		}
 		
 		PlayerPrefs.SetInt (joystick_spak_namn[spaknummer], objekt_max_axisnummer);

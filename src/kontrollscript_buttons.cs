@@ -56,7 +56,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 				string knappen = "Button "+i;
 				GameObject.Find(knappen).transform.localPosition = new Vector3(-280 + (i*26), -200+(xpos*40), 0);
 				
-				if (i != objekt_max_axisnummer) {
+				if (already_used[i] != 1) {
 					if ( (xpos > 0.9 || xpos < -0.9) && dx[i] > 0.2) {
 						GameObject.Find(knappen).transform.FindChild("Text").GetComponent<Text>().color=new Color32(222,222,222,255);	
 					}
@@ -89,7 +89,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 			return;
 		}
 		
-		if (spaknummer == 0) {
+		if ((spaknummer == 0) && (GameObject.Find("Button_cancel") != null)) {
 			GameObject.Find("Button_cancel").SetActive(false);
 		}
 		
@@ -130,6 +130,10 @@ public class kontrollscript_buttons : MonoBehaviour {
 					dx[i] = 0.0f;
 				}
 			}	
+			if (objekt_max_axisnummer == 0) {
+				GameObject.Find("Image").GetComponent<Image>().sprite = bild[spaknummer];
+				return;
+			}
 		}
 		
 		if (buttonID != "ok") {

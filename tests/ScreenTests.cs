@@ -17,7 +17,9 @@ public class ScreenTests
 	public void SetupWithButtonsAssignsFourSticksThenOpensTrim()
 	{
 		Start();
-		Run("scene 1", "frames 20", "click ok");
+		Run("scene 1", "frames 20", "click ok", "click ok");
+		Assert.Equal(-99, Pref("lefthoriz"));
+		Assert.Equal("setup_0", Named("Image").GetComponent<Image>().sprite.name);
 		Move("joyaxis03", -0.5f, -0.9f);
 		Run("click ok");
 		Assert.Equal(3, Pref("lefthoriz"));
@@ -57,7 +59,9 @@ public class ScreenTests
 	public void SetupByMovementAssignsFourSticksThenOpensTheMenu()
 	{
 		Start();
-		Run("scene 11", "frames 23");
+		Run("scene 11", "frames 23", "click");
+		Assert.Equal(-99, Pref("lefthoriz"));
+		Assert.Equal("setup_axes_0", Named("Image").GetComponent<Image>().sprite.name);
 		string[] axes = { "joyaxis01", "joyaxis02", "joyaxis04", "joyaxis05" };
 		foreach (string axis in axes)
 		{
