@@ -378,6 +378,7 @@ private Vector3 gamlamusposition;
 		PlayerPrefs.SetInt("race",0);
 			for (i = 1; i <= numgates; i++) {
 			gatelight[i].SetActive(false);
+			gate[i].SetActive(false);
 			}
 		}
 		

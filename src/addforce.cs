@@ -409,6 +409,7 @@ public class addforce : MonoBehaviour {
 			PlayerPrefs.SetInt("race",0);
 		    for (int i = 1; i <= numgates; i++) {
 			    gatelight[i].SetActive(false);
+			    gate[i].SetActive(false);
 			}
 		}
 
