@@ -367,7 +367,7 @@ public class addforce : MonoBehaviour {
 		float dist = Vector3.Distance(posfpv,posground);
 		
 		bool raycast = Physics.Linecast (posfpv, posground);
-		float distprocent = (float)dist/1000; 
+		float distprocent = dist/1000; 
 		if (raycast) { distprocent = distprocent + .2f; }
 
 		if (distprocent > 1) { distprocent = 1; }

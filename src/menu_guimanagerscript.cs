@@ -205,7 +205,7 @@ public class menu_guimanagerscript : MonoBehaviour
         update_throttlezerobutton();
         update_deadzonebutton();
         update_mode_touch_button();
-        GameObject.Find("Slidervolume").GetComponent<Slider>().value = (float)PlayerPrefs.GetInt("soundvolume", 100);
+        GameObject.Find("Slidervolume").GetComponent<Slider>().value = PlayerPrefs.GetInt("soundvolume", 100);
     }
 
     public void setvolume()
@@ -380,7 +380,7 @@ public class menu_guimanagerscript : MonoBehaviour
 
             if (counter > 100)
             {
-                Screen.SetResolution((PlayerPrefs.GetInt("resolutionx", (int)(1280))/2), (PlayerPrefs.GetInt("resolutiony", (int)(800))/2), true);
+                Screen.SetResolution((PlayerPrefs.GetInt("resolutionx", 1280)/2), (PlayerPrefs.GetInt("resolutiony", 800)/2), true);
                
             }
         }
@@ -392,7 +392,7 @@ public class menu_guimanagerscript : MonoBehaviour
 
             if (counter > 100)
             {
-                Screen.SetResolution((PlayerPrefs.GetInt("resolutionx", (int)(1280))), (PlayerPrefs.GetInt("resolutiony", (int)(800))), true);
+                Screen.SetResolution((PlayerPrefs.GetInt("resolutionx", 1280)), (PlayerPrefs.GetInt("resolutiony", 800)), true);
                
             }
         }

@@ -306,15 +306,15 @@ public class settingsscript : MonoBehaviour {
 
 	void Update () {
 // update slider values
-		GameObject.Find("Sliderthrottle").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Throttle    "+((float)(GameObject.Find("Sliderthrottle").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n0");
-		GameObject.Find("Slideryaw").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Yaw    "+((float)(GameObject.Find("Slideryaw").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n1");
-		GameObject.Find("Slidercyclic").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Pitch/Roll    "+((float)(GameObject.Find("Slidercyclic").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n1");
-		GameObject.Find("Sliderselflevelling").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Self-Levelling    "+((float)(GameObject.Find("Sliderselflevelling").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n2");
-		GameObject.Find("Slidercameraangle").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Angle    "+(360-(float)(GameObject.Find("Slidercameraangle").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n0");
-		GameObject.Find("SlidercameraFOV").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="FOV    "+((float)(GameObject.Find("SlidercameraFOV").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n0");
-		GameObject.Find("Slidermass").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Mass    "+((float)(GameObject.Find("Slidermass").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n2");
-		GameObject.Find("Sliderdrag").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Drag    "+((float)(GameObject.Find("Sliderdrag").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n1");
-		GameObject.Find("Sliderangulardrag").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Angular Drag    "+((float)(GameObject.Find("Sliderangulardrag").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n1");
-		GameObject.Find("Slidergravity").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Gravity    "+((float)(GameObject.Find("Slidergravity").GetComponent<UnityEngine.UI.Slider>().value/100)).ToString("n0");
+		GameObject.Find("Sliderthrottle").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Throttle    "+(GameObject.Find("Sliderthrottle").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n0");
+		GameObject.Find("Slideryaw").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Yaw    "+(GameObject.Find("Slideryaw").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n1");
+		GameObject.Find("Slidercyclic").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Pitch/Roll    "+(GameObject.Find("Slidercyclic").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n1");
+		GameObject.Find("Sliderselflevelling").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Self-Levelling    "+(GameObject.Find("Sliderselflevelling").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n2");
+		GameObject.Find("Slidercameraangle").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Angle    "+(360-GameObject.Find("Slidercameraangle").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n0");
+		GameObject.Find("SlidercameraFOV").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="FOV    "+(GameObject.Find("SlidercameraFOV").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n0");
+		GameObject.Find("Slidermass").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Mass    "+(GameObject.Find("Slidermass").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n2");
+		GameObject.Find("Sliderdrag").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Drag    "+(GameObject.Find("Sliderdrag").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n1");
+		GameObject.Find("Sliderangulardrag").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Angular Drag    "+(GameObject.Find("Sliderangulardrag").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n1");
+		GameObject.Find("Slidergravity").transform.FindChild("Slidertext").GetComponent<UnityEngine.UI.Text>().text="Gravity    "+(GameObject.Find("Slidergravity").GetComponent<UnityEngine.UI.Slider>().value/100).ToString("n0");
 	}
 }
