@@ -167,8 +167,7 @@ private Vector3 gamlamusposition;
 	void OnCollisionEnter(Collision collision) {
 		if(diecounter == 0){
 		Vector3 contact1 = collision.contacts[0].normal;
-		Vector3 meneg1 = transform.up;
-		Vector3 diffvec1 = contact1 - meneg1;
+		Vector3 diffvec1 = contact1 - transform.up;
 		
 		if(diffvec1.sqrMagnitude >= 1.9){
 		die();
@@ -195,8 +194,7 @@ private Vector3 gamlamusposition;
 	}
 
 	void OnCollisionStay(Collision collision) {
-		float normalingles = transform.up.y;
-		if(normalingles <= 0.1){
+		if(transform.up.y <= 0.1){
 		die();
 		}
 	}

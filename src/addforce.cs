@@ -205,8 +205,7 @@ public class addforce : MonoBehaviour {
 	void OnCollisionEnter(Collision collision) {
 		if (diecounter != 0) { return; }
         Vector3 updnormal = collision.contacts[0].normal;
-        Vector3 diffhoriz = transform.up;
-        Vector3 difference = updnormal - diffhoriz;
+        Vector3 difference = updnormal - transform.up;
         if (difference.sqrMagnitude >= 1.9) {
         	die(); 
         } 
@@ -226,8 +225,7 @@ public class addforce : MonoBehaviour {
 	}
 
 	void OnCollisionStay (Collision collision) {
-        float updernormaly = transform.up.y;
-        if (updernormaly <= .1) {
+        if (transform.up.y <= .1) {
         	die(); 
         }	
 	}

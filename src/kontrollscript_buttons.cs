@@ -137,10 +137,7 @@ public class kontrollscript_buttons : MonoBehaviour {
 		}
 		
 		if (buttonID != "ok") {
-			int a = 0;
-			int.TryParse(buttonID, out a);
-			
-			objekt_max_axisnummer = a;
+			int.TryParse(buttonID, out objekt_max_axisnummer);
 			
 			string axisname = "joyaxis0"+objekt_max_axisnummer;
 			xpos = Input.GetAxis(axisname);
