@@ -628,9 +628,9 @@ private Vector3 gamlamusposition;
 			if(stabbe == 2 && throttletemp <= 0f)
 			throttletemp = -throttletemp;
 			
-			float tempx = 0;
+			float audiostrength = 0;
 			if(throttletemp > 0.1f)
-			tempx = throttletemp - 0.1f;
+			audiostrength = throttletemp - 0.1f;
 			
 			float tempgir;
 			float tempgir2;
@@ -653,7 +653,7 @@ private Vector3 gamlamusposition;
 			
 			expotemp = expotemp * (0.5f) + 0.5f*1f;
 			
-			GetComponents<AudioSource>()[0].volume = tempx*expotemp + framforvinkling/2f;
+			GetComponents<AudioSource>()[0].volume = audiostrength*expotemp + framforvinkling/2f;
 			
 			GetComponents<AudioSource>()[0].pitch = throttletemp*1f*expotemp + 0.5f + tempgir + framforvinkling/4f;
 			
@@ -665,16 +665,16 @@ private Vector3 gamlamusposition;
 			
 			expotemp = expotemp * (0.5f) + 0.5f*1f;
 			
-			GetComponents<AudioSource>()[1].volume = tempx*expotemp + framforvinkling/2f;
+			GetComponents<AudioSource>()[1].volume = audiostrength*expotemp + framforvinkling/2f;
 			
 			GetComponents<AudioSource>()[1].pitch = 0.5f + throttletemp*0.8f*expotemp + tempgir2 + framforvinkling/4f;
 
 			//vindljud----------------
 			
 			
-			float temp;
-			float temp2;
-			float temp3;
+			float angular1;
+			float angular2;
+			float difvel;
 			
 			Vector3 velo = GetComponent<Rigidbody>().velocity;
 			Vector3 arrow = transform.up * throttle * 10f;
@@ -684,25 +684,25 @@ private Vector3 gamlamusposition;
 			if(velo.magnitude <= 0.7f && arrow.magnitude <= 0.7f)
 			angle = 0f;
 			
-			temp = (GetComponent<Rigidbody>().angularVelocity.x)*0.03f;
-			if(temp < 0f)
-			temp = -temp;
+			angular1 = (GetComponent<Rigidbody>().angularVelocity.x)*0.03f;
+			if(angular1 < 0f)
+			angular1 = -angular1;
 			
-			temp2 = (GetComponent<Rigidbody>().angularVelocity.z)*0.03f;
-			if(temp2 < 0f)
-			temp2 = -temp2;
+			angular2 = (GetComponent<Rigidbody>().angularVelocity.z)*0.03f;
+			if(angular2 < 0f)
+			angular2 = -angular2;
 			
-			temp3 = angle*0.01f;
+			difvel = angle*0.01f;
 			
-			if(temp3 < 0f)
-			temp3 = 0f;
+			if(difvel < 0f)
+			difvel = 0f;
 			
-			float throttle2 = throttletemp*throttletemp;
+			float throttlevol = throttletemp*throttletemp;
 			
 			
-			GetComponents<AudioSource>()[3].volume = temp3 * throttle2 + temp2 + temp;
+			GetComponents<AudioSource>()[3].volume = difvel * throttlevol + angular2 + angular1;
 			
-			GetComponents<AudioSource>()[3].pitch = 0.3f + temp3 * throttle2 *0.5f + temp2 + temp;
+			GetComponents<AudioSource>()[3].pitch = 0.3f + difvel * throttlevol *0.5f + angular2 + angular1;
 		
 	}
 	
